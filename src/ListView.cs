@@ -29,18 +29,16 @@ public class ListView : MonoBehaviour
     public void DestoryCell()
     {
         // Destroy takes effect at the end of the frame, so childCount does not shrink during the
-        // loop. Each pass also starts a new fetch.
+        // loop.
         for (int i = 0; i < transform.childCount; i++)   //先删除所有的单元格，再重新生成新的单元格
         {
             if (transform.childCount != 0)
             {
                 Destroy(transform.GetChild(i).GetComponent<RectTransform>().gameObject);
-                DelayGet();
             }
-            else
-                DelayGet();
 
         }
+        DelayGet();
     }
     public void RefreshButton()
     {

@@ -60,6 +60,8 @@ public class Switch_Scene : MonoBehaviour
             // Without a tips reference in the inspector, this scene does no nickname setup at all.
             return;
         }
+        // Game over pauses time and nothing else restores it on the way back to this menu.
+        Time.timeScale = 1;
         if (loading1 != null)
         {
             // The Find runs only when loading1 was already assigned, and it replaces that
