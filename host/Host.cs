@@ -76,7 +76,12 @@ public static class Host
                 break;
             case "hit":
                 GameObject player = GameObject.FindGameObjectWithTag("Player");
-                Transform other = player == null ? null : Find<Transform>(rest);
+                if (player == null)
+                {
+                    Console.WriteLine("no player in this scene");
+                    return false;
+                }
+                Transform other = Find<Transform>(rest);
                 if (other == null)
                 {
                     return false;
