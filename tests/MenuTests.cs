@@ -58,20 +58,18 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void Menu_buttons_open_the_team_and_loading_scenes()
+    public void Team_button_opens_the_team_scene()
     {
         Run("click Team");
         Assert.Equal("Avoid the barrage team", Engine.sceneName);
         Assert.True(Shown("Player"));
-        Host.Start(null);
-        Run("click Switch");
-        Assert.Equal("Loading", Engine.sceneName);
     }
 
     [Fact]
     public void Loading_screen_recolours_its_text_hides_its_panel_and_loads_the_game()
     {
         Run("click Switch", "wait 0.6");
+        Assert.Equal("Loading", Engine.sceneName);
         Assert.Equal("Loading...", Text("LoadingPanel/Text"));
         Color first = GameObject.Find("LoadingPanel/Text").GetComponent<UnityEngine.UI.Text>().color;
         Run("wait 0.6");
