@@ -116,7 +116,7 @@ public static class Host
     }
 
     /// <summary>
-    /// Prints the scene's name and each active object's path and position, with what it shows.
+    /// Prints the scene's name and each active object's path, position and rotation, with what it shows.
     /// </summary>
     static void Show()
     {
@@ -124,6 +124,10 @@ public static class Host
         foreach (GameObject g in Engine.Objects)
         {
             string line = Path(g.transform) + " " + g.transform.position;
+            if (!g.transform.rotation.Equals(Quaternion.identity))
+            {
+                line += " rotation " + g.transform.rotation;
+            }
             if (g.GetComponent<Text>() is Text text)
             {
                 line += " text \"" + text.text + "\" " + text.color;
@@ -134,7 +138,7 @@ public static class Host
             }
             if (g.GetComponent<Image>() is Image image)
             {
-                line += " fill " + image.fillAmount;
+                line += " fill " + image.fillAmount + " " + image.color;
             }
             if (g.GetComponent<MeshRenderer>() is MeshRenderer renderer)
             {

@@ -106,6 +106,7 @@ static class Scenes
         planes.plane = new[] { Add<MeshRenderer>("Plane", planes.transform).gameObject, Add<MeshRenderer>("Plane (1)", planes.transform).gameObject };
         GatlingGun gun = Add<GatlingGun>("GatlingGun");
         gun.go_barrel = Make("Barrel", gun.transform).transform;
+        gun.currentRotationSpeed = 360;
     }
 
     /// <summary>

@@ -129,17 +129,17 @@ public class GameManager : MonoBehaviour
         m_Second = (int)(m_Timer);
         if (m_Second > 59)
         {
-            m_Second = (int)(m_Timer - m_Minute * 60);
+            m_Second = (int)m_Timer % 60;
         }
 
         //第几分
         m_Minute = (int)(m_Timer / 60);
         if (m_Minute > 59)
         {
-            m_Minute -= m_Hour * 60;
+            m_Minute %= 60;
         }
         //第几小时
-        m_Hour = m_Minute / 60;
+        m_Hour = (int)(m_Timer / 3600);
         if (m_Hour >= 24)
         {
             m_Timer = 0f;

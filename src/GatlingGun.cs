@@ -7,7 +7,7 @@ public class GatlingGun : MonoBehaviour
     /// </summary>
     public Transform go_barrel;
 
-    private float currentRotationSpeed;
+    public float currentRotationSpeed;
 
     // Start is called before the first frame update
     private void Start()

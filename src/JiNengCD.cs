@@ -48,6 +48,7 @@ public class JiNengCD : MonoBehaviour
             if (t > skillcd)
             {
                 skill.fillAmount = 0;
+                GetComponent<Image>().color = Color.white;
                 t = 0;
                 timeover = false;
                 cdTime.transform.gameObject.SetActive(false);

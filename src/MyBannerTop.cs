@@ -26,6 +26,14 @@ public class MyBannerTop : MonoBehaviour
 
     }
 
+    /// <summary>
+    /// The banner stays on screen past its scene, so it is destroyed with this object.
+    /// </summary>
+    void OnDestroy()
+    {
+        banner.Destroy();
+    }
+
     private void RequestBanner()
     {
         banner = new BannerView(bannerId, AdSize.Banner, AdPosition.Top);

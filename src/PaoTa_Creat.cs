@@ -33,7 +33,7 @@ public class PaoTa_Creat : MonoBehaviour
     /// </summary>
     public void Change()
     {
-        if (cd > 4)
+        if (cd > 6)
         {
             cd -= 2;
         }

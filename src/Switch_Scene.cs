@@ -113,6 +113,7 @@ public class Switch_Scene : MonoBehaviour
         {
             Debug.Log("add success!!");
         }
+        request.Dispose();
 
     }
     /// <summary>
@@ -156,6 +157,7 @@ public class Switch_Scene : MonoBehaviour
             // The callback runs only on success; on an error the caller gets no call at all.
             callBack.Invoke(userData);//调用回调函数
         }
+        request.Dispose();
     }
     /// <summary>
     /// 打开单人游戏界面
@@ -184,6 +186,8 @@ public class Switch_Scene : MonoBehaviour
         if (request.isHttpError || request.isNetworkError)//如果没有成功
         {
             Debug.LogError(request.error);
+            tips.text = "Network error! " + request.error;
+            loading1.gameObject.SetActive(false);
         }
         else
         {
@@ -268,6 +272,7 @@ public class Switch_Scene : MonoBehaviour
 
             }
         }
+        request.Dispose();
     }
    /// <summary>
    /// 加载游戏场景

@@ -42,6 +42,7 @@ public class Switch_Scene2 : MonoBehaviour
         {
             Debug.Log("add success!!");
         }
+        request.Dispose();
 
     }
 }

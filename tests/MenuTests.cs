@@ -1,3 +1,6 @@
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +20,18 @@ public class MenuTests : GameTest
         Assert.Equal("SampleScene_1", Engine.sceneName);
         Run("wait 0.4");
         Assert.Equal("Avoid the barrage", Engine.sceneName);
+    }
+
+    [Fact]
+    public void Unreachable_board_shows_the_error_and_hides_the_loading_panel()
+    {
+        TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        HttpClient.DefaultProxy = new WebProxy("http://" + closed.LocalEndpoint);
+        closed.Stop();
+        Run("type NameInput/Text Alice", "click Single");
+        Assert.StartsWith("Network error! ", Text("tips"));
+        Assert.False(Shown("Loading/LoadingPanel 1"));
     }
 
     [Fact]

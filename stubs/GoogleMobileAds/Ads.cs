@@ -93,6 +93,12 @@ namespace GoogleMobileAds.Api
             OnUserEarnedReward?.Invoke(this, new Reward { Type = "coin", Amount = 1 });
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
+
+        public void Destroy()
+        {
+            Console.WriteLine("Ad " + adUnitId + " destroyed");
+            loaded = false;
+        }
     }
 
     public class BannerView : Ad

@@ -157,6 +157,7 @@ namespace UnityEngine
 
         static void Kill(GameObject g)
         {
+            g.components.OfType<MonoBehaviour>().Where(m => m.awoken).ToList().ForEach(m => Send(m, "OnDestroy"));
             g.destroyed = true;
             g.components.ForEach(c => c.destroyed = true);
             scene.Remove(g);

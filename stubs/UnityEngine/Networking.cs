@@ -54,6 +54,13 @@ namespace UnityEngine.Networking
             }
             return new UnityWebRequestAsyncOperation { isDone = true };
         }
+
+        /// <summary>
+        /// Nothing is held once a request is answered, so there is nothing to release.
+        /// </summary>
+        public void Dispose()
+        {
+        }
     }
 
     public class DownloadHandler
