@@ -97,7 +97,6 @@ namespace GoogleMobileAds.Api
         public void Destroy()
         {
             Console.WriteLine("Ad " + adUnitId + " destroyed");
-            loaded = false;
         }
     }
 
