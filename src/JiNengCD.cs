@@ -39,7 +39,7 @@ public class JiNengCD : MonoBehaviour
 
             // Fill goes from 1 down to 0 over the cooldown. With skillcd 3 and t 1.5 the fill is
             // 0.5.
-            skill.fillAmount = (float)(skillcd - t) / skillcd;
+            skill.fillAmount = (skillcd - t) / skillcd;
             cdTime.text = (skillcd - t).ToString("f2");
 
 

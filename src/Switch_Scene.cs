@@ -101,7 +101,7 @@ public class Switch_Scene : MonoBehaviour
         // Built with the bare constructor, so this request has no download handler and the
         // response body is not kept.
         UnityWebRequest request = new UnityWebRequest(url + privateCode + "/add/" + 
-            UnityWebRequest.EscapeURL(_userName.ToString()) //这个是对名字进行URL转码
+            UnityWebRequest.EscapeURL(_userName) //这个是对名字进行URL转码
             + "/" + _score);
         yield return request.SendWebRequest();//请求
 
@@ -132,8 +132,6 @@ public class Switch_Scene : MonoBehaviour
         }
         else
         {
-            _ = PlayerPrefs.GetString("userName");//名字
-            _ = PlayerPrefs.GetInt("toalScore");//分数
             JsonData jsonData = JsonMapper.ToObject(request.downloadHandler.text);
             // Throws on a reply that lacks this path; an empty board yields no entry to read.
             JsonData info = jsonData["dreamlo"]["leaderboard"]["entry"];//转换数据
@@ -170,7 +168,7 @@ public class Switch_Scene : MonoBehaviour
             return;
         }
         loading1.gameObject.SetActive(true);
-        _ = StartCoroutine(GetName());//获取数据库昵称
+        StartCoroutine(GetName());//获取数据库昵称
     }
     /// <summary>
     /// 判断昵称

@@ -29,7 +29,7 @@ public class Switch_Scene2 : MonoBehaviour
         // The path is private code, /add/, the escaped name, then the score; with a player "Tom"
         // and a score of 120 the tail reads add/Tom/120.
         UnityWebRequest request = new UnityWebRequest(url + privateCode + "/add/" +
-            UnityWebRequest.EscapeURL(_userName.ToString()) //这个是对名字进行URL转码
+            UnityWebRequest.EscapeURL(_userName) //这个是对名字进行URL转码
             + "/" + _score);
         yield return request.SendWebRequest();//请求
 
