@@ -51,7 +51,7 @@ public class GameManager : MonoBehaviour
         score = GameObject.Find("Score/Text").GetComponent<Text>();
         time = GameObject.Find("Time/Text").GetComponent<Text>();
         PlayerCtrl.instance.transform.position = new Vector3(0, 1, 0);
-        PlayerHP.instance.curHealth = 100;
+        PlayerHP.instance.curHealth = PlayerHP.instance.maxHealth;
         m_Timer = 0f;
         // Adds 2 points every second, starting one second in.
         InvokeRepeating("AddScore1", 1, 1);

@@ -41,7 +41,7 @@ public class PlayerHP : MonoBehaviour
     void Update()
     {
         // Shows the bar's value, which lags curHealth by one frame.
-        life.text = lifeBar.value.ToString()+"/100";
+        life.text = lifeBar.value.ToString()+"/"+maxHealth;
         // Health at or below zero opens the game-over page and pauses time every frame.
         if (curHealth <= 0)
         {
@@ -60,14 +60,14 @@ public class PlayerHP : MonoBehaviour
             asr.PlayOneShot(cllisonClip);
             // Heals 20 and then caps at 100. For example, 90 goes to 110 and is clamped back to
             // 100.
-            if (instance.curHealth <= 100)
+            if (instance.curHealth <= maxHealth)
             {
                 GameManager.instance.AddHP();
 
             }
-            if (instance.curHealth >= 100)
+            if (instance.curHealth >= maxHealth)
             {
-                instance.curHealth = 100;
+                instance.curHealth = maxHealth;
             }
         }
         if (collision.transform.tag == "Score")
